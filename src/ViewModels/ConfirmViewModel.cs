@@ -1,7 +1,6 @@
 using CommonRegister.Helpers;
 using CommonRegister.Models;
 using DllWrapper.Model;
-using RegisterAndLog.Log;
 using System;
 using System.Runtime.Remoting.Messaging;
 using System.Threading;

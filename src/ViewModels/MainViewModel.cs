@@ -283,9 +283,8 @@ namespace CommonRegister.ViewModels
             // patterns.
             var emailAddres = EmailAddress.TrimStart(" ".ToCharArray()).TrimEnd(" ".ToCharArray());
             var registerCode = RegisterCode.TrimStart(" ".ToCharArray()).TrimEnd(" ".ToCharArray());
-            // The pattern has no ^ or $, so the input passes when any part of it looks like an
-            // address.
-            var isEmail = System.Text.RegularExpressions.Regex.IsMatch(emailAddres, @"[\w!#$%&'*+/=?^_`{|}~-]+(?:\.[\w!#$%&'*+/=?^_`{|}~-]+)*@(?:[\w](?:[\w-]*[\w])?\.)+[\w](?:[\w-]*[\w])?", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            // Anchored, so the whole input must be one address.
+            var isEmail = System.Text.RegularExpressions.Regex.IsMatch(emailAddres, @"^[\w!#$%&'*+/=?^_`{|}~-]+(?:\.[\w!#$%&'*+/=?^_`{|}~-]+)*@(?:[\w](?:[\w-]*[\w])?\.)+[\w](?:[\w-]*[\w])?$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             // Anchored: exactly five letter-or-digit groups of 6, 6, 6, 6 and 8, joined by
             // hyphens, 36 characters in all, case ignored. "ABC123-DEF456-GHI789-JKL012-MNOP3456"
             // passes; a missing hyphen or an extra character fails.
@@ -338,10 +337,12 @@ namespace CommonRegister.ViewModels
 
         /// <summary>
         /// Subscribes before starting the check so a result raised during the call still reaches
-        /// RegisterEvent. WinUnLoadedCommand removes the handler.
+        /// RegisterEvent; removing first keeps one handler however often Register is clicked.
+        /// WinUnLoadedCommand removes the handler.
         /// </summary>
         private void CheckRegisterValid()
         {
+            Weblog.Instance().CheckRegisterValidEvent -= RegisterEvent;
             Weblog.Instance().CheckRegisterValidEvent += RegisterEvent;
             Weblog.Instance().CheckRegisterInfoValid(true);
         }
@@ -431,9 +432,12 @@ namespace CommonRegister.ViewModels
             if (win != null)
             {
                 // Setting and clearing Topmost brings the owner window to the front without
-                // leaving it always on top.
-                win.Owner.Topmost = true;
-                win.Owner.Topmost = false;
+                // leaving it always on top; a window without owner just closes.
+                if (win.Owner != null)
+                {
+                    win.Owner.Topmost = true;
+                    win.Owner.Topmost = false;
+                }
                 win.Close();
             }
         }

@@ -18,8 +18,8 @@ namespace CommonRegister.Views
         {
             InitializeComponent();
             FeedBackMessageBox(feedBackState);
-            // Removing before adding keeps one handler per window even if the helper instance
-            // outlives several dialogs, so the support page opens once per click.
+            // The handler is static, so removing before adding keeps a single handler however
+            // many dialogs the long-lived helper instance outlives: the page opens once per click.
             FeedBackDialogHelpers.Instance.ProductSupportUrlAction -= Instance_ProductSupport;
             FeedBackDialogHelpers.Instance.ProductSupportUrlAction += Instance_ProductSupport;
         }
@@ -50,7 +50,7 @@ namespace CommonRegister.Views
             PART_FeedbackSend.Visibility = Visibility.Hidden;
         }
 
-        private void Instance_ProductSupport()
+        private static void Instance_ProductSupport()
         {
             System.Diagnostics.Process.Start("https://www.support-desk.example/support.html");
         }

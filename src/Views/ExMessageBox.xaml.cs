@@ -1,5 +1,4 @@
 using CommonRegister.ViewModels;
-using RegisterAndLog.Log;
 using System;
 using System.Windows;
 using System.Windows.Controls;

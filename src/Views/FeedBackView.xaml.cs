@@ -1,6 +1,5 @@
 using CommonRegister.Helpers;
 using DllWrapper.Model;
-using RegisterAndLog.Log;
 using System;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
