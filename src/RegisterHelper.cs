@@ -154,7 +154,7 @@ namespace CommonRegister
                     Application.Current.Resources["CommonRg_ProductName"] = productName;
                     viewModel.CurrentLanguage = culture;
                     viewModel.ImgSource = ImageHelper.ImagSourceFromPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Resource\icon.png"));
-                    viewModel.WelcomeString = string.Format(Application.Current.TryFindResource("CommonRg_WelcomeUse").ToString(), Application.Current.TryFindResource("CommonRg_ProductName").ToString());
+                    viewModel.WelcomeString = string.Format(Application.Current.TryFindResource("CommonRg_WelcomeUse").ToString(), productName);
 
                     // A stored registration is shown read-only; otherwise the input is empty.
                     viewModel.RgState = RegisterState.CanRegister;
