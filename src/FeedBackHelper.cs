@@ -67,8 +67,9 @@ namespace CommonRegister
                                 var feedBack_FailedIconColor = RegisterHelper.GetColorBrush(brushCon, data.feedBackData.FailedIconColor);
                                 double feedBack_FontSize = 0;
                                 // A missing or non-numeric TextFontSize falls back to 14; for
-                                // example "16" gives 16.0, while "" or "large" gives 14.
-                                if (!double.TryParse(data.feedBackData.TextFontSize, out feedBack_FontSize))
+                                // example "16" gives 16.0, while "" or "large" gives 14. The file is
+                                // read with a dot as decimal separator whatever the system culture.
+                                if (!double.TryParse(data.feedBackData.TextFontSize, NumberStyles.Float, CultureInfo.InvariantCulture, out feedBack_FontSize))
                                 {
                                     feedBack_FontSize = 14;
                                 }
@@ -132,8 +133,7 @@ namespace CommonRegister
                 }
                 catch (Exception ex)
                 {
-
-
+                    WriteLog($"ShowFeedBackWin exception:{ex.Message} ");
                 }
             }));
         }

@@ -55,8 +55,9 @@ namespace CommonRegister.Views
             //删除左右两边的空格
             email = email.Trim();
             // The address must start and end its local part with a letter or digit and finish with
-            // a 2 to 9 letter top-level domain.
-            Regex reg = new Regex(@"^([0-9a-zA-Z]([-.\w]*[0-9a-zA-Z])*@([0-9a-zA-Z][-\w]*[0-9a-zA-Z]\.)+[a-zA-Z]{2,9})$");
+            // a 2 to 9 letter top-level domain. The inner group is optional rather than repeated:
+            // it matches the same addresses without backtracking over every split of the input.
+            Regex reg = new Regex(@"^([0-9a-zA-Z]([-.\w]*[0-9a-zA-Z])?@([0-9a-zA-Z][-\w]*[0-9a-zA-Z]\.)+[a-zA-Z]{2,9})$");
             return reg.IsMatch(email);
         }
 
