@@ -35,10 +35,10 @@ namespace CommonRegister
         /// </summary>
         public static void DesignColorOrFont()
         {
-            string CommonRegisterPath = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "CommonRegisterColorAndFont.json");
-            if (File.Exists(CommonRegisterPath))
+            string colorAndFontPath = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "CommonRegisterColorAndFont.json");
+            if (File.Exists(colorAndFontPath))
             {
-                using (var fs = new FileStream(CommonRegisterPath, FileMode.Open, System.IO.FileAccess.Read))
+                using (var fs = new FileStream(colorAndFontPath, FileMode.Open, System.IO.FileAccess.Read))
                 {
                     using (var sr = new StreamReader(fs))
                     {
@@ -111,25 +111,25 @@ namespace CommonRegister
             {
                 try
                 {
-                    FeedBackView feedBackViw = new FeedBackView(culture, pid);
-                    feedBackViw.DataContext = MainViewModel.Instance;
+                    FeedBackView feedBackView = new FeedBackView(culture, pid);
+                    feedBackView.DataContext = MainViewModel.Instance;
                     MainViewModel.Instance.CurrentLanguage = culture;
-                    MainViewModel.Instance.ImgSource = ImageHelper.ImagSourceFromPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Resource\icon.png"));
+                    MainViewModel.Instance.ImgSource = ImageHelper.ImageSourceFromPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Resource\icon.png"));
                     // Only Arabic switches the layout to right-to-left; other right-to-left
                     // languages keep the default direction.
                     if (culture.TwoLetterISOLanguageName == "ar")
                     {
-                        feedBackViw.FlowDirection = FlowDirection.RightToLeft;
+                        feedBackView.FlowDirection = FlowDirection.RightToLeft;
                     }
                     // Without an owner the dialog is not tied to any window, so it is modal only
                     // to the application.
                     if (owner != null)
                     {
-                        feedBackViw.Owner = owner;
+                        feedBackView.Owner = owner;
                     }
                     // ShowDialog blocks inside the dispatcher call until the dialog closes, so
                     // this method does not return before then.
-                    feedBackViw.ShowDialog();
+                    feedBackView.ShowDialog();
                 }
                 catch (Exception ex)
                 {

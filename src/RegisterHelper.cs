@@ -153,7 +153,7 @@ namespace CommonRegister
                     // RegisterEvent and ChangeAccount read the product name from the resources.
                     Application.Current.Resources["CommonRg_ProductName"] = productName;
                     viewModel.CurrentLanguage = culture;
-                    viewModel.ImgSource = ImageHelper.ImagSourceFromPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Resource\icon.png"));
+                    viewModel.ImgSource = ImageHelper.ImageSourceFromPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Resource\icon.png"));
                     viewModel.WelcomeString = string.Format(Application.Current.TryFindResource("CommonRg_WelcomeUse").ToString(), productName);
 
                     // A stored registration is shown read-only; otherwise the input is empty.
