@@ -281,10 +281,10 @@ namespace CommonRegister.ViewModels
         {
             // Only spaces are trimmed; tabs or other whitespace stay and are checked by the
             // patterns.
-            var emailAddres = EmailAddress.TrimStart(" ".ToCharArray()).TrimEnd(" ".ToCharArray());
+            var emailAddress = EmailAddress.TrimStart(" ".ToCharArray()).TrimEnd(" ".ToCharArray());
             var registerCode = RegisterCode.TrimStart(" ".ToCharArray()).TrimEnd(" ".ToCharArray());
             // Anchored, so the whole input must be one address.
-            var isEmail = System.Text.RegularExpressions.Regex.IsMatch(emailAddres, @"^[\w!#$%&'*+/=?^_`{|}~-]+(?:\.[\w!#$%&'*+/=?^_`{|}~-]+)*@(?:[\w](?:[\w-]*[\w])?\.)+[\w](?:[\w-]*[\w])?$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            var isEmail = System.Text.RegularExpressions.Regex.IsMatch(emailAddress, @"^[\w!#$%&'*+/=?^_`{|}~-]+(?:\.[\w!#$%&'*+/=?^_`{|}~-]+)*@(?:[\w](?:[\w-]*[\w])?\.)+[\w](?:[\w-]*[\w])?$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             // Anchored: exactly five letter-or-digit groups of 6, 6, 6, 6 and 8, joined by
             // hyphens, 36 characters in all, case ignored. "ABC123-DEF456-GHI789-JKL012-MNOP3456"
             // passes; a missing hyphen or an extra character fails.
@@ -316,14 +316,14 @@ namespace CommonRegister.ViewModels
 
             // If the library rejects the pair, only the general error text is shown and no field
             // is flagged.
-            var ret = Weblog.Instance().Register(emailAddres, registerCode);
+            var ret = Weblog.Instance().Register(emailAddress, registerCode);
             if (!ret)
             {
                 RgErrorVisible = Visibility.Visible;
                 return;
             }
             // Stored after acceptance so the result handlers can show the trimmed values.
-            InitEmailAddress = emailAddres;
+            InitEmailAddress = emailAddress;
             InitRegisterCode = registerCode;
             // Hides the close button until RegisterEvent moves the state on.
             RgState = RegisterState.IsRegisting;
@@ -379,14 +379,14 @@ namespace CommonRegister.ViewModels
             {
                 if (_purchaseCommand == null)
                 {
-                    _purchaseCommand = new VMCommand(PurChase);
+                    _purchaseCommand = new VMCommand(Purchase);
                 }
 
                 return _purchaseCommand;
             }
         }
 
-        private void PurChase(object para)
+        private void Purchase(object para)
         {
             RegisterHelper.Instance.BuyProduct();
         }
@@ -481,17 +481,17 @@ namespace CommonRegister.ViewModels
             RegisterHelper.Instance.RegisterQuery();
         }
 
-        private VMCommand _ProductSupportCommand;
+        private VMCommand _productSupportCommand;
         public VMCommand ProductSupportCommand
         {
             get
             {
-                if (_ProductSupportCommand == null)
+                if (_productSupportCommand == null)
                 {
-                    _ProductSupportCommand = new VMCommand(ProductSupport);
+                    _productSupportCommand = new VMCommand(ProductSupport);
                 }
 
-                return _ProductSupportCommand;
+                return _productSupportCommand;
             }
         }
 
@@ -588,48 +588,48 @@ namespace CommonRegister.ViewModels
         {
             try
             {
-                var licIfo = Weblog.Instance().GetLicenceInfo();
+                var licenceInfo = Weblog.Instance().GetLicenceInfo();
                 var count = Weblog.Instance().GetUsedDeviceCount();
-                var pccount = Weblog.Instance().GetRecordPCCount();
+                var pcCount = Weblog.Instance().GetRecordPCCount();
                 InfoModel.RegisterEmail = Weblog.Instance().GetRegEmail();
-                InfoModel.RegisterVersion = licIfo.Key;
+                InfoModel.RegisterVersion = licenceInfo.Key;
                 var registerCode = Weblog.Instance().GetRegCode();
 
                 var sb = new StringBuilder("Register LicenceInfo:\n");
                 sb.Append($"RegisterEmail={InfoModel.RegisterEmail},RegisterCode={MaskRegisterCode(registerCode)}\n");
-                sb.Append($"Used Device count={count},Used PC count={pccount}\n");
-                sb.Append($"LicenceInfo:DeviceLimit={licIfo.DeviceLimit},ExpireTime={licIfo.ExpireTime},PCLimit={licIfo.PCLimit},TimeLimit={licIfo.TimeLimit}");
+                sb.Append($"Used Device count={count},Used PC count={pcCount}\n");
+                sb.Append($"LicenceInfo:DeviceLimit={licenceInfo.DeviceLimit},ExpireTime={licenceInfo.ExpireTime},PCLimit={licenceInfo.PCLimit},TimeLimit={licenceInfo.TimeLimit}");
                 RegisterHelper.WriteLog(sb.ToString());
 
                 // Display value only: the PC count is capped at the limit, and zero is shown as 1.
                 // A count of 5 with a limit of 3 shows 3 of 3. With a limit of 0 the cap gives 0,
                 // but then the unlimited text is shown instead.
-                if (pccount > licIfo.PCLimit)
+                if (pcCount > licenceInfo.PCLimit)
                 {
-                    pccount = licIfo.PCLimit;
+                    pcCount = licenceInfo.PCLimit;
                 }
-                else if (pccount == 0)
+                else if (pcCount == 0)
                 {
-                    pccount = 1;
+                    pcCount = 1;
                 }
 
                 // A limit of 0 means unlimited. The device count is not capped, unlike the PC
                 // count.
-                if (licIfo.DeviceLimit == 0)
+                if (licenceInfo.DeviceLimit == 0)
                 {
                     InfoModel.RegisterDeviceLimitInfo = Application.Current.TryFindResource("CommonRg_Device_Unlimited").ToString();
                 }
                 else
                 {
-                    InfoModel.RegisterDeviceLimitInfo = string.Format(Application.Current.TryFindResource("CommonRg_Device").ToString(), count, licIfo.DeviceLimit);
+                    InfoModel.RegisterDeviceLimitInfo = string.Format(Application.Current.TryFindResource("CommonRg_Device").ToString(), count, licenceInfo.DeviceLimit);
                 }
-                if (licIfo.PCLimit == 0)
+                if (licenceInfo.PCLimit == 0)
                 {
                     InfoModel.RegisterPCLimitInfo = Application.Current.TryFindResource("CommonRg_Device_Unlimited").ToString();
                 }
                 else
                 {
-                    InfoModel.RegisterPCLimitInfo = string.Format(Application.Current.TryFindResource("CommonRg_Computer").ToString(), pccount, licIfo.PCLimit);
+                    InfoModel.RegisterPCLimitInfo = string.Format(Application.Current.TryFindResource("CommonRg_Computer").ToString(), pcCount, licenceInfo.PCLimit);
                 }
 
                 var expTimeSpan = Weblog.Instance().GetExpiresTime();
@@ -643,8 +643,8 @@ namespace CommonRegister.ViewModels
                     // The value is seconds since the Unix epoch. The epoch is turned into local
                     // time first and the seconds are added after, so 86400 gives the day after the
                     // local epoch.
-                    var thisTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-                    DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(thisTime);
+                    var epoch = new DateTime(1970, 1, 1, 0, 0, 0, 0);
+                    DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(epoch);
                     InfoModel.RegisterExpDate = dt.AddSeconds(expTimeSpan).ToString("yyyy-MM-dd");
                 }
             }
@@ -658,24 +658,24 @@ namespace CommonRegister.ViewModels
         /// Handles the library's result for both user-started and automatic checks. It can run off
         /// the UI thread, so screen changes go through the dispatcher.
         /// </summary>
-        internal void RegisterEvent(Object p, DllWrapper.Register.RegisterResult q)
+        internal void RegisterEvent(object sender, DllWrapper.Register.RegisterResult result)
         {
-            RegisterHelper.WriteLog($"RegisterEvent RegisterResult={q}");
+            RegisterHelper.WriteLog($"RegisterEvent RegisterResult={result}");
             // A failed result drops the stored licence before the details are read, so
             // GetRegisterInfo reports the cleared state.
-            if (q != DllWrapper.Register.RegisterResult.RR_OK)
+            if (result != DllWrapper.Register.RegisterResult.RR_OK)
             {
                 Weblog.Instance().RemoveRegisterInfo();
             }
             GetRegisterInfo();
             // The helper is told about every result, whether or not the user clicked Register.
-            RegisterHelper.Instance.OnRegisterStateChanged(q, InfoModel);
+            RegisterHelper.Instance.OnRegisterStateChanged(result, InfoModel);
             // Invoke is synchronous: the raising thread waits until the screen has been updated.
             Application.Current.Dispatcher.Invoke(() =>
             {
                 try
                 {
-                    switch (q)
+                    switch (result)
                     {
                         case DllWrapper.Register.RegisterResult.RR_OK:
                             // Each case changes the screen only for a user-started registration;
@@ -871,20 +871,20 @@ namespace CommonRegister.ViewModels
             get
             {
                 int max = 200;
-                var curculture = MainViewModel.Instance.CurrentLanguage;
+                var currentCulture = MainViewModel.Instance.CurrentLanguage;
                 CultureInfo cnZh = new CultureInfo("zh-Hans");
                 CultureInfo twZh = new CultureInfo("zh-TW");
                 // Windows three-letter names are compared so the Simplified and Traditional
                 // variants are told apart.
-                if (cnZh.ThreeLetterWindowsLanguageName == curculture.ThreeLetterWindowsLanguageName)
+                if (cnZh.ThreeLetterWindowsLanguageName == currentCulture.ThreeLetterWindowsLanguageName)
                 {
                     max = 300;
                 }
-                else if (twZh.ThreeLetterWindowsLanguageName == curculture.ThreeLetterWindowsLanguageName)
+                else if (twZh.ThreeLetterWindowsLanguageName == currentCulture.ThreeLetterWindowsLanguageName)
                 {
                     max = 300;
                 }
-                else if ("ru" == curculture.TwoLetterISOLanguageName)
+                else if ("ru" == currentCulture.TwoLetterISOLanguageName)
                 {
                     max = 130;
                 }
