@@ -17,12 +17,12 @@ namespace CommonRegister.Views
     {
         public int _pid;
         public System.Globalization.CultureInfo _language;
-        public FeedBackView(System.Globalization.CultureInfo culture,int getPid)
+        public FeedBackView(System.Globalization.CultureInfo culture,int pid)
         {
             InitializeComponent();
             
 
-            _pid = getPid;
+            _pid = pid;
 
             _language = culture;
         }
@@ -68,7 +68,7 @@ namespace CommonRegister.Views
         private void Btn_Submit_Click(object sender, RoutedEventArgs e)
         {
             var convert = new BrushConverter();
-            var dt = convert.ConvertFromString("#FF841B") as Brush;
+            var errorBrush = convert.ConvertFromString("#FF841B") as Brush;
             if (IsEmail(emailTbox.Text) && !string.IsNullOrEmpty(feedBackContentTxt.Text))
             {
                 enterEmailErrorTxt.Visibility = Visibility.Hidden;
@@ -76,9 +76,9 @@ namespace CommonRegister.Views
                 feedBackContentTxt.BorderBrush = Brushes.Transparent;
                 // Control values are read here on the UI thread because the worker task below must
                 // not touch WPF controls.
-                var ischeckLog = logsCheckBox.IsChecked.Value;
+                var isCheckLog = logsCheckBox.IsChecked.Value;
                 var emailText=emailTbox.Text;
-                var contentext=feedBackContentTxt.Text;
+                var contentText=feedBackContentTxt.Text;
                 // Disabled until the send finishes to stop duplicate submissions; it is re-enabled
                 // in the finally block on every outcome.
                 btn_Submit.IsEnabled = false;
@@ -90,13 +90,13 @@ namespace CommonRegister.Views
                 });
                 Task.Factory.StartNew(() =>
                 {
-                    var isresult = false;
+                    var isResult = false;
                     try
                     {
                         // A null result, or an unset CompressLog, sends the mail without an
                         // attachment.
-                        var filepath = ischeckLog ? FeedBackHelper.CompressLog?.Invoke() : null;
-                        isresult = DllWrapper.FeedBack.FeedBack.SendMail(_pid, emailText, contentext, filepath);
+                        var filepath = isCheckLog ? FeedBackHelper.CompressLog?.Invoke() : null;
+                        isResult = DllWrapper.FeedBack.FeedBack.SendMail(_pid, emailText, contentText, filepath);
                     }
                     catch 
                     {
@@ -104,11 +104,11 @@ namespace CommonRegister.Views
                     }
                     finally
                     {
-                        // Runs after both success and exceptions; any exception leaves isresult
+                        // Runs after both success and exceptions; any exception leaves isResult
                         // false and is shown as a failure.
                         Application.Current.Dispatcher.Invoke(() =>
                         {
-                            if (isresult)
+                            if (isResult)
                             {
                                 // Only a successful send hides the form; after a failure it stays
                                 // open for another try.
@@ -135,7 +135,7 @@ namespace CommonRegister.Views
             }
             else
             {
-                emailTbox.BorderBrush = dt;
+                emailTbox.BorderBrush = errorBrush;
                 enterEmailErrorTxt.Visibility = Visibility.Visible;
             }
 
@@ -145,7 +145,7 @@ namespace CommonRegister.Views
             }
             else
             {
-                feedBackContentTxt.BorderBrush = dt;
+                feedBackContentTxt.BorderBrush = errorBrush;
             }
         }
     }
